@@ -19,11 +19,11 @@ namespace SolmeTix.Cookies.iOS
             if (self == null)
                 return null;
 
-			// Only the first listed port is kept, since Cookie.Port here takes one value; an empty
-			// list leaves Port null.
+			// Only the first listed port is kept, quoted, since Cookie.Port takes a quoted list; an
+			// empty list leaves Port null.
 			string port = null;
 			if (self.PortList.Length > 0)
-				port = self.PortList[0].ToString();
+				port = "\"" + self.PortList[0] + "\"";
 
             // Domain is not copied, so the result carries no domain of its own.
             return new Cookie

@@ -46,6 +46,16 @@ namespace SolmeTix.Cookies.iOS.Tests
         }
 
         [Fact]
+        public void GetCookiesForUrlKeepsTheFirstPortQuoted()
+        {
+            var cookie = Make("p");
+            cookie.Port = "\"80,8080\"";
+            service.SetCookie(cookie);
+
+            Assert.Equal("\"80\"", service.GetCookiesForUrl(url).GetCookies(url)["p"].Port);
+        }
+
+        [Fact]
         public void DeleteCookieRemovesOnlyTheNamedCookie()
         {
             service.SetCookie(Make("a"));
