@@ -19,11 +19,11 @@ namespace SolmeTix.Cookies.iOS
             if (self == null)
                 return null;
 
-			// Only the first listed port is kept, quoted, since Cookie.Port takes a quoted list; an
-			// empty list leaves Port null.
+			// All listed ports are kept, quoted, since Cookie.Port takes a quoted list; no list or an
+			// empty one leaves Port null.
 			string port = null;
-			if (self.PortList.Length > 0)
-				port = "\"" + self.PortList[0] + "\"";
+			if (self.PortList?.Length > 0)
+				port = "\"" + string.Join(",", self.PortList) + "\"";
 
             // Domain is not copied, so the result carries no domain of its own.
             return new Cookie

@@ -66,8 +66,11 @@ namespace SolmeTix.Cookies.iOS
        /// </summary>
         public void RemoveExpiredCookies()
         {
-            // Removes cookies stored since now, using the store's own date rule.
-            NSHttpCookieStorage.SharedStorage.RemoveCookiesSinceDate(NSDate.Now);
+            // Deletes each cookie whose expiry date has passed; session cookies have none and stay.
+            foreach (var ck in NSHttpCookieStorage.SharedStorage.Cookies.Where(x => x.ExpiresDate?.ToDateTime() < DateTime.Now))
+            {
+                NSHttpCookieStorage.SharedStorage.DeleteCookie(ck);
+            }
         }
 
         /// <summary>

@@ -14,11 +14,6 @@ namespace Foundation
         {
             Utc = utc;
         }
-
-        /// <summary>
-        /// The current time
-        /// </summary>
-        public static NSDate Now => new NSDate(DateTime.UtcNow);
     }
 
     /// <summary>

@@ -35,8 +35,8 @@ namespace Foundation
             Version = (nuint)cookie.Version;
             // MinValue stands for a cookie with no expiry.
             ExpiresDate = cookie.Expires == DateTime.MinValue ? null : new NSDate(cookie.Expires.ToUniversalTime());
-            // Cookie.Port is a quoted list such as "80,8080" in quotes, or empty.
-            PortList = cookie.Port.Trim('"').Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+            // Cookie.Port is a quoted list such as "80,8080" in quotes; empty gives no list at all.
+            PortList = cookie.Port == "" ? null : cookie.Port.Trim('"').Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
             IsSecure = cookie.Secure;
             IsHttpOnly = cookie.HttpOnly;
         }
@@ -57,7 +57,7 @@ namespace Foundation
     /// </summary>
     public class NSHttpCookieStorage
     {
-        readonly List<(NSHttpCookie Cookie, DateTime Stored)> stored = new List<(NSHttpCookie, DateTime)>();
+        readonly List<NSHttpCookie> stored = new List<NSHttpCookie>();
 
         /// <summary>
         /// The one store of the process
@@ -67,7 +67,7 @@ namespace Foundation
         /// <summary>
         /// A copy of the stored cookies
         /// </summary>
-        public NSHttpCookie[] Cookies => stored.Select(x => x.Cookie).ToArray();
+        public NSHttpCookie[] Cookies => stored.ToArray();
 
         /// <summary>
         /// Stores a cookie in place of one with the same name, domain and path
@@ -75,7 +75,7 @@ namespace Foundation
         public void SetCookie(NSHttpCookie cookie)
         {
             DeleteCookie(cookie);
-            stored.Add((cookie, DateTime.UtcNow));
+            stored.Add(cookie);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Foundation
         /// </summary>
         public void DeleteCookie(NSHttpCookie cookie)
         {
-            stored.RemoveAll(x => x.Cookie.Name == cookie.Name && x.Cookie.Domain == cookie.Domain && x.Cookie.Path == cookie.Path);
+            stored.RemoveAll(x => x.Name == cookie.Name && x.Domain == cookie.Domain && x.Path == cookie.Path);
         }
 
         /// <summary>
@@ -100,14 +100,6 @@ namespace Foundation
                     && url.Path.StartsWith(c.Path, StringComparison.Ordinal)
                     && (!c.IsSecure || url.Scheme == "https");
             }).ToArray();
-        }
-
-        /// <summary>
-        /// Removes the cookies stored after the date
-        /// </summary>
-        public void RemoveCookiesSinceDate(NSDate date)
-        {
-            stored.RemoveAll(x => x.Stored > date.Utc);
         }
     }
 }

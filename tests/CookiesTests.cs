@@ -46,13 +46,14 @@ namespace SolmeTix.Cookies.iOS.Tests
         }
 
         [Fact]
-        public void GetCookiesForUrlKeepsTheFirstPortQuoted()
+        public void GetCookiesForUrlKeepsAllPortsQuoted()
         {
             var cookie = Make("p");
             cookie.Port = "\"80,8080\"";
             service.SetCookie(cookie);
+            var url8080 = new Uri("http://example.com:8080/");
 
-            Assert.Equal("\"80\"", service.GetCookiesForUrl(url).GetCookies(url)["p"].Port);
+            Assert.Equal("\"80,8080\"", service.GetCookiesForUrl(url8080).GetCookies(url8080)["p"].Port);
         }
 
         [Fact]
@@ -69,12 +70,14 @@ namespace SolmeTix.Cookies.iOS.Tests
         }
 
         [Fact]
-        public void RemoveExpiredKeepsEarlierCookiesAndClearLeavesNone()
+        public void RemoveExpiredKeepsLiveCookiesAndClearLeavesNone()
         {
             service.SetCookie(Make("a"));
+            service.SetCookie(new Cookie("old", "1", "/", "example.com") { Expires = DateTime.Now.AddMinutes(-1) });
+            service.SetCookie(new Cookie("new", "1", "/", "example.com") { Expires = DateTime.Now.AddDays(1) });
 
             service.RemoveExpiredCookies();
-            Assert.Equal(new[] { "a" }, StoredNames());
+            Assert.Equal(new[] { "a", "new" }, StoredNames());
 
             service.ClearCookies();
             Assert.Empty(StoredNames());
