@@ -50,12 +50,12 @@ namespace SolmeTix.Cookies.iOS
 
             // The host is converted to its ASCII form, so internationalised domain names can be
             // looked up.
-            var nsNSCookies = NSHttpCookieStorage.SharedStorage.CookiesForUrl (new NSUrl (url.Scheme, mapper.GetAscii (url.DnsSafeHost), url.PathAndQuery));
+            var nsCookies = NSHttpCookieStorage.SharedStorage.CookiesForUrl (new NSUrl (url.Scheme, mapper.GetAscii (url.DnsSafeHost), url.PathAndQuery));
 
-            for (int i = 0; i < nsNSCookies.Length; i++)
+            for (int i = 0; i < nsCookies.Length; i++)
             {
                 // Each cookie is added under the requested url.
-                cc.Add(url, nsNSCookies [i].ToNetCookie ());
+                cc.Add(url, nsCookies [i].ToNetCookie ());
             }
 
             return cc;
