@@ -42,10 +42,10 @@ namespace SolmeTix.Cookies.iOS
         /// </summary>
         /// <param name="url">URL to get cookies</param>
         /// <returns>Container with the cookies</returns>
-        public CookieContainer GetCookiesForUrl(System.Uri url)
+        public CookieContainer GetCookiesForUrl(Uri url)
         {
             // Limits are 1000 cookies in total, 100 per domain and 4096 bytes per cookie.
-            var cc = new System.Net.CookieContainer(capacity: 1000, perDomainCapacity: 100, maxCookieSize : 4096);
+            var cc = new CookieContainer(capacity: 1000, perDomainCapacity: 100, maxCookieSize : 4096);
             var mapper = new IdnMapping();
 
             // The host is converted to its ASCII form, so internationalised domain names can be
