@@ -45,7 +45,7 @@ namespace SolmeTix.Cookies.iOS
         public CookieContainer GetCookiesForUrl(Uri url)
         {
             // Limits are 1000 cookies in total, 100 per domain and 4096 bytes per cookie.
-            var cc = new CookieContainer(capacity: 1000, perDomainCapacity: 100, maxCookieSize : 4096);
+            var cc = new CookieContainer(capacity: 1000, perDomainCapacity: 100, maxCookieSize : CookieContainer.DefaultCookieLengthLimit);
             var mapper = new IdnMapping();
 
             // The host is converted to its ASCII form, so internationalised domain names can be
